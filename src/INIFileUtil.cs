@@ -84,7 +84,7 @@ namespace SYDERO
         {
 
             string iniFilePath = "\\" + "SYDALIA\\OEP3050DN\\SYDALIA_NET_Param.ini";
-            bool isfindinifile = true;
+            bool isfindinifile = false;
             // Program Files is tried before the x86 folder, so a copy in the first wins.
             if (File.Exists(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + iniFilePath))
             {

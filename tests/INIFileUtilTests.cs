@@ -92,6 +92,7 @@ namespace SYDERO
             // Under Mono, Program Files is "", so this folder is rooted at /.
             string folder = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\SYDALIA";
             Directory.CreateDirectory(folder + "\\OEP3050DN");
+            File.WriteAllText(folder + "\\OEP3050DN\\SYDALIA_NET_Param.ini", "");
             try
             {
                 INIFileUtil.IniWriteSNMPDevIfOver("1");
