@@ -151,7 +151,7 @@ namespace SYDERO
                 return "";
 	        }
             StringBuilder temp = new StringBuilder(2550);
-            int i = GetPrivateProfileString(Section, Key, "", temp, 2550, confpath);
+            GetPrivateProfileString(Section, Key, "", temp, 2550, confpath);
             return temp.ToString();
         }
 
@@ -179,7 +179,7 @@ namespace SYDERO
         static public String IniReadServValue(string Section, string Key)
         {
             StringBuilder temp = new StringBuilder(2550);
-            int i = GetPrivateProfileString(Section, Key, "", temp, 2550, path);
+            GetPrivateProfileString(Section, Key, "", temp, 2550, path);
             return temp.ToString();
         }
     }
