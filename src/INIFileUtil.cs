@@ -109,19 +109,19 @@ namespace SYDERO
             // The buffer holds 2550 chars; a longer value comes back truncated to the buffer size.
             StringBuilder temp = new StringBuilder(2550);
 
-	        string confimpath = "\\" + "SYDALIA\\OEP3050DN\\SYDALIA_NET_Param.ini";
+	        string iniFilePath = "\\" + "SYDALIA\\OEP3050DN\\SYDALIA_NET_Param.ini";
 
             // Uses the same lookup order as IniWriteSNMPDevIfOver, so both methods resolve the
             // same file when it exists.
-            if (File.Exists(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + confimpath))
+            if (File.Exists(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + iniFilePath))
             {
-                confimpath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + confimpath;
+                iniFilePath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + iniFilePath;
             }
-            else if (File.Exists(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + confimpath))
+            else if (File.Exists(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + iniFilePath))
             {
-                confimpath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + confimpath;
+                iniFilePath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + iniFilePath;
             }
-            GetPrivateProfileString("Scan", "IsOver", "", temp, 2550,confimpath);
+            GetPrivateProfileString("Scan", "IsOver", "", temp, 2550,iniFilePath);
           
 
 
