@@ -53,8 +53,8 @@ namespace SYDERO
             System.Data.DataSet ds = new System.Data.DataSet();
             try
             {
-                OleDbDataAdapter myCa = new OleDbDataAdapter(sql, Connection);
-                myCa.Fill(ds);
+                OleDbDataAdapter adapter = new OleDbDataAdapter(sql, Connection);
+                adapter.Fill(ds);
             }
             catch (Exception)
             {
